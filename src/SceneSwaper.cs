@@ -1,0 +1,25 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class SceneSwaper : MonoBehaviour {
+
+    private int curScene;
+
+    private void Awake()
+    {
+        curScene = SceneManager.GetActiveScene().buildIndex;
+    }
+
+    /// <summary>
+    /// Loads the next scene in build order, wrapping to scene 0 after the last one.
+    /// </summary>
+    public void NextScene()
+    {
+        if(curScene + 1 <= SceneManager.sceneCountInBuildSettings - 1)
+            SceneManager.LoadScene(curScene + 1);
+        else
+        {
+            SceneManager.LoadScene(0);
+        }
+    }
+}
