@@ -27,11 +27,13 @@ public class TestAds : MonoBehaviour
     {
         loadingPanel.SetActive(true);
         GBNHZinit.AddOnLoadListener(OnAdsLoad);
+        LANRIDORCloud.AddOnLoadListener(OnLoad);
     }
 
-    private void OnDesable()
+    private void OnDisable()
     {
         GBNHZinit.RemoveOnLoadListener(OnAdsLoad);
+        LANRIDORCloud.RemoveOnLoadListener(OnLoad);
     }
 
     private void OnAdsLoad(bool ok)

@@ -186,8 +186,8 @@ namespace Spore2D
                 else
                 {
                     // Prey flees along the vector from player to bot, scaled far out so it never
-                    // arrives. Example: bot at (2,0), player at (0,0) gives a target of (200,0).
-                    destinationPoint = (transform.position - player.position) * 100f;
+                    // arrives. Example: bot at (2,0), player at (0,0) gives a target of (202,0).
+                    destinationPoint = transform.position + (transform.position - player.position) * 100f;
                 }
             }
 

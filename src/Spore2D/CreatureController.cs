@@ -240,10 +240,10 @@ namespace Spore2D
         
         public void SetTailImage(Sprite image)
         {
-            // A null sprite hides the tail, but the next block then shows it again with no sprite.
             if (image == null&& tail != null)
             {
                 tail.gameObject.SetActive(false);
+                return;
             }
             if (tail != null)
             {

@@ -13,7 +13,7 @@ namespace Spore2D
         private PlayerController player;
 
         // Use this for initialization
-        private void Start()
+        private void Awake()
         {
             player = GetComponentInParent<PlayerController>();
 

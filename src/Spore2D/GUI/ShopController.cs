@@ -136,7 +136,7 @@ namespace Spore2D.GUI {
 					// Each item's id indexes the sprite array for its type, so every array must
 					// cover all ids used by items of that type.
 					item.SetImage (armorsType [item.id]);
-				} else if (item.type == ItemType.Body) {
+				} else if (item.type == ItemType.Jaw) {
 					item.SetImage (jawsType [item.id]);
 				} else if (item.type == ItemType.Tail) {
 					item.SetImage (tailsType [item.id]);

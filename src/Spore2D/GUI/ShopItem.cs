@@ -197,7 +197,7 @@ namespace Spore2D.GUI
 				PlayerPrefs.SetInt ("currentAbilityId", id);
 			} else if (type == ItemType.Armor) {
 				PlayerPrefs.SetInt ("currentHealthLevel", id);
-			} else if (type == ItemType.Body) {
+			} else if (type == ItemType.Jaw) {
 				PlayerPrefs.SetInt ("currentDamageLevel", id);
 			} else if (type == ItemType.Wing) {
 				PlayerPrefs.SetInt ("currentRotateSpeedLevel", id);
