@@ -16,6 +16,7 @@ static class Program
             return 1;
         }
         Host.Load(scene);
+        Host.Frame();
         Console.WriteLine("scene " + SceneManager.GetActiveScene().name + ": type commands (tap NAME, slide NAME VALUE, axis H V, key NAME, mouse X Y [down|up], wait SECONDS, screen)");
         Host.ReadCommands(Console.In);
         return 0;

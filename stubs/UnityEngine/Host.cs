@@ -53,8 +53,6 @@ namespace UnityEngine
 
         public static void Load(string sceneName) => SceneManager.Load(SceneManager.scenes.FindIndex(s => s.name == sceneName));
 
-        public static void Load(int sceneIndex) => SceneManager.Load(sceneIndex);
-
         public static void Frame() => Engine.Frame();
 
         public static void Run(float seconds)
@@ -158,10 +156,18 @@ namespace UnityEngine
 
         /// <summary>
         /// Reads typed commands, one a line, until the input ends or the game quits; each input is
-        /// followed by one frame.
+        /// followed by one frame, and a scene it loads by that scene's first frame.
         /// </summary>
         public static void ReadCommands(TextReader input)
         {
+            void Frame()
+            {
+                int loads = SceneManager.loads;
+                Engine.Frame();
+                if (loads != SceneManager.loads)
+                    Engine.Frame();
+            }
+
             string line;
             while (!Application.quitRequested && (line = input.ReadLine()) != null)
             {

@@ -17,6 +17,7 @@ namespace UnityEngine.SceneManagement
         internal static readonly List<(string name, Action build)> scenes = new List<(string, Action)>();
         static int active = -1;
         static int pending = -1;
+        internal static int loads;
 
         public static int sceneCountInBuildSettings => scenes.Count;
 
@@ -44,6 +45,7 @@ namespace UnityEngine.SceneManagement
             foreach (GameObject go in Engine.objects.Where(go => go.transform.parent == null && !go.keptOnLoad).ToArray())
                 Engine.DestroyNow(go);
             active = index;
+            loads++;
             int first = Engine.objects.Count;
             Engine.loading = true;
             try
