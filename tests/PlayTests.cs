@@ -193,7 +193,6 @@ public class PlayTests : SceneTest
         var points = Field<Dictionary<Transform, GameObject>>(GameController.instance, "objectsByPoints");
         Assert.Equal(12, points.Count);
         Assert.All(points, p => Assert.True(Vector3.Distance(p.Key.position, p.Value.transform.position + new Vector3(0, 0, -10)) < 7.1f));
-        Assert.Equal(12, points.Keys.Distinct().Count());
         Input.SetAxis("Horizontal", 1);
         Wait(8);
         Assert.Equal(12, points.Count);

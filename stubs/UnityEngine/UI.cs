@@ -1,6 +1,6 @@
-// Stand-in for Unity's UI package (UnityEngine.UI, UnityEngine.EventSystems) and UnityEngine.Events: the state of each
-// widget the scripts read and set, and the events that buttons and sliders send. Nothing is laid out
-// or drawn; the host lists what is shown.
+// Stand-in for Unity's UI package (UnityEngine.UI, UnityEngine.EventSystems) and
+// UnityEngine.Events: the state of each widget the scripts read and set, and the events that
+// buttons and sliders send. Nothing is laid out or drawn; the host lists what is shown.
 using System;
 using System.Collections.Generic;
 
