@@ -41,10 +41,6 @@ namespace DG.Tweening
         }
     }
 
-    public class Tweener : Tween
-    {
-    }
-
     public static class TweenSettingsExtensions
     {
         public static T SetEase<T>(this T tween, Ease ease) where T : Tween
@@ -71,26 +67,26 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
-        public static Tweener DOScale(this Transform target, float endValue, float duration)
+        public static Tween DOScale(this Transform target, float endValue, float duration)
         {
             Vector3 from = target.localScale;
             return TweenRunner.Add(target, duration, t => target.localScale = Vector3.Lerp(from, Vector3.one * endValue, t));
         }
 
-        public static Tweener DOMove(this Transform target, Vector3 endValue, float duration)
+        public static Tween DOMove(this Transform target, Vector3 endValue, float duration)
         {
             Vector3 from = target.position;
             return TweenRunner.Add(target, duration, t => target.position = Vector3.Lerp(from, endValue, t));
         }
 
-        public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration)
+        public static Tween DOLocalRotate(this Transform target, Vector3 endValue, float duration)
         {
             Quaternion from = target.localRotation;
             Quaternion to = Quaternion.Euler(endValue);
             return TweenRunner.Add(target, duration, t => target.localRotation = Quaternion.Slerp(from, to, t));
         }
 
-        public static Tweener DOFade(this SpriteRenderer target, float endValue, float duration)
+        public static Tween DOFade(this SpriteRenderer target, float endValue, float duration)
         {
             float from = target.color.a;
             return TweenRunner.Add(target, duration, t =>
@@ -108,7 +104,7 @@ namespace DG.Tweening
         internal static readonly List<Tween> tweens = new List<Tween>();
         static TweenRunner runner;
 
-        internal static Tweener Add(Component target, float duration, Action<float> apply)
+        internal static Tween Add(Component target, float duration, Action<float> apply)
         {
             if (runner == null)
             {
@@ -117,7 +113,7 @@ namespace DG.Tweening
                 DontDestroyOnLoad(go);
                 runner = go.AddComponent<TweenRunner>();
             }
-            var tween = new Tweener { target = target, duration = duration, apply = apply };
+            var tween = new Tween { target = target, duration = duration, apply = apply };
             tweens.Add(tween);
             return tween;
         }

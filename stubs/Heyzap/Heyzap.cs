@@ -58,7 +58,6 @@ namespace Heyzap
             if (played < HZIncentivizedAd.videoLength)
                 return;
             Destroy(gameObject);
-            enabled = false;
             HZIncentivizedAd.Hide();
         }
     }

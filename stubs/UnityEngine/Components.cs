@@ -51,11 +51,13 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        internal bool playing;
+        public void Play()
+        {
+        }
 
-        public void Play() => playing = true;
-
-        public void Stop() => playing = false;
+        public void Stop()
+        {
+        }
     }
 
     public class AudioListener : Behaviour

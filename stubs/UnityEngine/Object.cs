@@ -132,8 +132,6 @@ namespace UnityEngine
 
         public Transform transform => gameObject.transform;
 
-        public string tag => gameObject.tag;
-
         public override string name
         {
             get => gameObject.name;
