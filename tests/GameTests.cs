@@ -63,6 +63,10 @@ public class GameTests : SceneTest
         Assert.Equal(0, camera.position.x);
         Wait(4);
         Assert.InRange(Player.transform.position.x - camera.position.x, 14, 17);
+        Input.SetAxis("Horizontal", 0);
+        Input.SetAxis("Vertical", 1);
+        Wait(3);
+        Assert.Matches(@"sprite Body at \(.*\): playerBody", Screen);
         Assert.Contains(Object.FindObjectsOfType<SpriteRenderer>(), r => r.name == "Tile(Clone)" && r.transform.position.x > 60);
     }
 
@@ -123,7 +127,7 @@ public class GameTests : SceneTest
         Assert.InRange(Near("Evolution"), 1, 2);
 
         GameObject predator = Nearest("Predator");
-        Chase(predator, 40);
+        Chase(predator, 40, () => Player.GetCurrentHealth() < Player.GetMaxHealth());
         Assert.True(Player.GetCurrentHealth() < Player.GetMaxHealth());
     }
 
@@ -132,7 +136,8 @@ public class GameTests : SceneTest
     {
         Play();
         Wait(1);
-        Vector3 food = Nearest("Food").transform.position;
+        GameObject meal = Nearest("Food");
+        Vector3 food = meal.transform.position;
         Player.transform.position = food + new Vector3(4, 0, 0);
         var prefabs = new[] { "victimPrefab", "predatorPrefab" }.Select(p => Field<GameObject>(GameController.instance, p)).ToArray();
         BotController hungry = Object.Instantiate(prefabs[0]).GetComponent<BotController>();
@@ -144,6 +149,12 @@ public class GameTests : SceneTest
         Assert.False(tail.activeSelf);
         hungry.SetId(1);
         Assert.True(tail.activeSelf);
+        // It eats the food up and goes on.
+        Wait(2);
+        Assert.True(meal == null);
+        Vector3 fed = hungry.transform.position;
+        Wait(1);
+        Assert.True(Vector3.Distance(hungry.transform.position, fed) > 1);
 
         Player.transform.position = new Vector3(500, 500, 0);
         BotController prey = Object.Instantiate(prefabs[0]).GetComponent<BotController>();
@@ -155,6 +166,9 @@ public class GameTests : SceneTest
         Assert.True(prey.transform.position.x > 506);
         Assert.InRange(prey.transform.position.y, 499, 501);
         Assert.True(hunter.transform.position.x > 495);
+        // It stops short of the player, who stays still, and bites.
+        Wait(2);
+        Assert.True(Player.GetCurrentHealth() < Player.GetMaxHealth());
 
         BotController wanderer = Object.Instantiate(prefabs[0]).GetComponent<BotController>();
         wanderer.transform.position = new Vector3(0, 1000, 0);

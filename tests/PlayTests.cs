@@ -34,7 +34,14 @@ public class PlayTests : SceneTest
         PlayWith(1);
         Assert.DoesNotContain("btnAbility", Screen);
         Assert.NotNull(Find("Magnet"));
+        // What only the magnet's circle touches is not bitten, and a point it pulls in adds once.
+        GameObject grass = Object.Instantiate(Field<GameObject>(GameController.instance, "grassPrefab"));
+        grass.transform.position = Player.transform.position + new Vector3(4, 0, 0);
+        GameObject point = Object.Instantiate(Field<GameObject>(GameController.instance, "evolutionPrefab"));
+        point.transform.position = Player.transform.position + new Vector3(0, 6.5f, 0);
         Wait(1);
+        Assert.Equal(2, PlayerPrefs.GetInt("%MONEY%"));
+        Assert.Null(grass.GetComponentInChildren<Image>());
         ResourcePoint[] points = Object.FindObjectsOfType<ResourcePoint>();
         float[] far = points.Select(p => Vector3.Distance(p.transform.position, Player.jawCenter.position)).ToArray();
         Wait(1);

@@ -122,6 +122,8 @@ public class ServiceTests : SceneTest
         Wait(170);
         Tap("btnShopClose");
         Tap("btnShopClose");
+        // Swimming on keeps the predators behind, so no bite restarts the timer.
+        Input.SetAxis("Horizontal", 1);
         Wait(9);
         Assert.DoesNotContain("interstitial: game", Printed);
         Wait(2);
@@ -181,6 +183,7 @@ public class ServiceTests : SceneTest
     {
         Load("TestAds");
         Assert.Null(Find("PanelLoading"));
+        Shows("text btnRestartText: Restart");
         Assert.Contains("Не загружены данные по Crosspromo и Youtube\n<color=red>Облако недоступно</color>\nЗагружены данные из <b>файла</b>\n0 - Nibbler (2) <color=red>40</color>\n", Screen);
         Tap("btnReward");
         Wait(7);
