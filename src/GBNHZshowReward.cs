@@ -76,13 +76,12 @@ public class GBNHZshowReward : MonoBehaviour
 				// Called when an ad is hidden (closed),
 				// *** UNPAUSE GAME STATE AND ENABLE SOUND HERE ***
 				if ( adState.Equals("hide") ) {
-						// The game is unpaused before the reward so the GUI refreshes run at
-						// normal time.
 						PauseOff();
-						
-						// Reward User  
-						GetReward();
 				}
+
+				// Called when the video was watched to the end: reward the user. A video
+				// closed or skipped before its end sends "incentivized_result_incomplete".
+				if ( adState.Equals("incentivized_result_complete") ) {GetReward();}
 
 				// These methods are called less often than the more important ad events above...
 				if ( adState.Equals("click") ) {}

@@ -18,8 +18,8 @@ public class SimpleSwipe : MonoBehaviour
     float dt; //время задержки обработки после нажатия mouseButton
 
     /// <summary>
-    /// Turning off clears positions and deltas, so a later enable doesn't report a jump from stale
-    /// positions.
+    /// Turning off clears positions, deltas and tracking, so a later enable doesn't report a jump
+    /// from stale positions before the next press.
     /// </summary>
     public void SetIsOn(bool b)
     {
@@ -32,6 +32,7 @@ public class SimpleSwipe : MonoBehaviour
             mousePrevY = 0;
             dy = 0;
             dx = 0;
+            this.b = false;
         }
     }
 
@@ -60,6 +61,7 @@ public class SimpleSwipe : MonoBehaviour
                 isOn = false;
                 dy = 0;
                 dx = 0;
+                b = false;
             }
 
             if (dt < 0)

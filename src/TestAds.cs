@@ -40,7 +40,8 @@ public class TestAds : MonoBehaviour
     {
         charText.text += (ok) ? "Загружены данные по Crosspromo и Youtube\n" : "Не загружены данные по Crosspromo и Youtube\n";
         adsLoaded = true;
-        loadingPanel.SetActive(false);
+        // The panel hides here only if the sheet data has also loaded.
+        if (balanceLoaded) loadingPanel.SetActive(false);
     }
 
     /// <summary>

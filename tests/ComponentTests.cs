@@ -39,6 +39,17 @@ public class ComponentTests : SceneTest
         Host.Frame();
         Assert.False(swipe.isOn);
         Assert.Equal(0, swipe.dx);
+        swipe.SetIsOn(true);
+        Input.SetMouse(200, 90);
+        Host.Frame();
+        Assert.Equal(0, swipe.dx);
+        Input.SetMouse(200, 90, down: true);
+        Host.Frame();
+        swipe.SetIsOn(false);
+        swipe.SetIsOn(true);
+        Input.SetMouse(230, 90);
+        Host.Frame();
+        Assert.Equal(0, swipe.dx);
     }
 
     [Fact]

@@ -77,12 +77,20 @@ public class MenuTests : SceneTest
         Tap("btnSound");
         Assert.Contains("button btnSound: soundOn", Screen);
         Assert.Contains("slider SliderSound: 0.60", Screen);
+        // A slider dragged below 0.05 switches off, and the button brings back the level before.
+        Slide("SliderSound", 0.01f);
+        Tap("btnSound");
+        Assert.Contains("button btnSound: soundOn", Screen);
+        Assert.Contains("slider SliderSound: 0.60", Screen);
 
         Slide("SliderMusic", 0.05f);
         Assert.Equal(1, PlayerPrefs.GetInt("musicOnOff"));
         Slide("SliderMusic", 0.01f);
         Assert.Equal(0, PlayerPrefs.GetInt("musicOnOff"));
         Assert.Contains("button btnMusic: musicOff", Screen);
+        Tap("btnMusic");
+        Assert.Contains("slider SliderMusic: 0.05", Screen);
+        Slide("SliderMusic", 0.01f);
         Slide("SliderMusic", 0.5f);
         Assert.Equal(1, PlayerPrefs.GetInt("musicOnOff"));
         Assert.Contains("slider SliderMusic: 0.50", Screen);

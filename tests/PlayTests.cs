@@ -30,6 +30,13 @@ public class PlayTests : SceneTest
         Shows("image AbilityProgress: abilityProgress fill 0.90");
         Wait(9);
         Shows("image AbilityProgress: abilityProgress");
+        // With no cooldown configured, the player still steers and the speed-up still ends.
+        Field<float[]>(Player, "abilityCoolDown")[0] = 0;
+        Tap("btnAbility");
+        Wait(4.1f);
+        x = Player.transform.position.x;
+        Wait(1);
+        Assert.InRange(Player.transform.position.x - x, 9, 11);
 
         PlayWith(1);
         Assert.DoesNotContain("btnAbility", Screen);
@@ -84,6 +91,9 @@ public class PlayTests : SceneTest
         PlayerPrefs.SetInt("%MONEY%", 10);
         Wait(1);
         Shows("text MoneyText: 10");
+        Shows("text EvolveHint: Spend evolution points here");
+        Wait(1);
+        Assert.DoesNotContain("EvolveHint", Screen);
         Tap("btnEvolve");
         Assert.NotNull(Find("PopupShop"));
     }
@@ -204,6 +214,13 @@ public class PlayTests : SceneTest
         Wait(8);
         Assert.Equal(12, points.Count);
         Transform camera = Camera.main.transform;
-        Assert.All(Field<List<GameObject>>(GameController.instance, "gameObjects"), go => Assert.True(Vector3.Distance(go.transform.position, camera.position) <= 41));
+        var objects = Field<List<GameObject>>(GameController.instance, "gameObjects");
+        Assert.All(objects, go => Assert.True(Vector3.Distance(go.transform.position, camera.position) <= 41));
+
+        GameObject first = objects[0], second = objects[1];
+        first.transform.position = second.transform.position = camera.position + new Vector3(100, 0, 0);
+        Host.Frame();
+        Assert.DoesNotContain(first, objects);
+        Assert.DoesNotContain(second, objects);
     }
 }

@@ -30,6 +30,7 @@ public abstract class SceneTest : IDisposable
         Environment.SetEnvironmentVariable("GBNHZ_URL", null);
         Environment.SetEnvironmentVariable("CLOUD_URL", null);
         Heyzap.HZIncentivizedAd.noFill = false;
+        Heyzap.HZIncentivizedAd.closedEarly = false;
         UnityEngine.Random.InitState(20);
         Console.SetOut(printed);
     }

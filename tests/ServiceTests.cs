@@ -87,6 +87,12 @@ public class ServiceTests : SceneTest
         Assert.Equal(1, AudioListener.volume);
         Assert.Equal(5, PlayerPrefs.GetInt("%MONEY%"));
         Assert.Contains("text ShopMoney: 5", Screen);
+
+        Heyzap.HZIncentivizedAd.closedEarly = true;
+        Tap("btnRewardCoins");
+        Wait(7);
+        Assert.Equal(1, Time.timeScale);
+        Assert.Equal(5, PlayerPrefs.GetInt("%MONEY%"));
     }
 
     [Fact]

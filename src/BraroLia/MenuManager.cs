@@ -262,8 +262,10 @@ namespace BraroLia
             else //выключить звук
             {
                 PlayerPrefs.SetInt("soundOnOff", 0);
-                // The slider value is stored before zeroing, so switching back on restores it.
-                PlayerPrefs.SetFloat("sound", soundSlider.value);
+                // The slider value is stored before zeroing, so switching back on restores it. A
+                // value below the 0.05 switch-off is not kept, or it would switch off again.
+                if (soundSlider.value >= 0.05f)
+                    PlayerPrefs.SetFloat("sound", soundSlider.value);
                 soundOn = false;
                 imageSoundButton.sprite = soundDisabled;
                 soundSlider.value = 0;
@@ -282,7 +284,8 @@ namespace BraroLia
             else //выключить музыку
             {
                 PlayerPrefs.SetInt("musicOnOff", 0);
-                PlayerPrefs.SetFloat("music", musicSlider.value);
+                if (musicSlider.value >= 0.05f)
+                    PlayerPrefs.SetFloat("music", musicSlider.value);
                 musicOn = false;
                 imageMusicButton.sprite = musicDisabled;
                 musicSlider.value = 0;
@@ -342,13 +345,15 @@ namespace BraroLia
 
         public void SaveSoundValue()
         {
-            PlayerPrefs.SetFloat("sound", soundSlider.value);
+            if (soundSlider.value >= 0.05f)
+                PlayerPrefs.SetFloat("sound", soundSlider.value);
         }
 
 
         public void SaveMusicValue()
         {
-            PlayerPrefs.SetFloat("music", musicSlider.value);
+            if (musicSlider.value >= 0.05f)
+                PlayerPrefs.SetFloat("music", musicSlider.value);
         }
 
 

@@ -58,7 +58,8 @@ namespace BraroLia
             text.fontSize = style.textSize;
             text.color = style.textColor;
 
-            shadow = GetComponent<Shadow>();
+            // Outline derives from Shadow, so the shadow is the component of exactly that type.
+            shadow = Array.Find(GetComponents<Shadow>(), s => s.GetType() == typeof(Shadow));
 
             if (style.useShadow)
             {

@@ -168,16 +168,14 @@ namespace Spore2D
 
                 return;
             }
-            // These run before the null checks below, so a missing jaw renderer throws here.
-            leftJaw.gameObject.SetActive(true);
-            rightJaw.gameObject.SetActive(true);
-            
             if (leftJaw != null)
             {
+                leftJaw.gameObject.SetActive(true);
                 leftJaw.sprite=image;
             }
             if (rightJaw != null)
             {
+                rightJaw.gameObject.SetActive(true);
                 rightJaw.sprite = image;
             }
         }
@@ -196,14 +194,14 @@ namespace Spore2D
                 }
                 return;
             }
-            rightWing.gameObject.SetActive(true);
-            leftWing.gameObject.SetActive(true);
             if (leftWing != null)
             {
+                leftWing.gameObject.SetActive(true);
                 leftWing.sprite = image;
             }
             if (rightWing != null)
             {
+                rightWing.gameObject.SetActive(true);
                 rightWing.sprite = image;
             }
         }

@@ -311,7 +311,9 @@ namespace Spore2D
 		/// </summary>
 		void Update ()
 		{
-			for (int i = 0; i < gameObjects.Count; i++) {
+			// Backwards, so a destroyed object's removal skips none and its replacements wait
+			// for the next frame.
+			for (int i = gameObjects.Count - 1; i >= 0; i--) {
 				if (Vector3.Distance (gameObjects [i].transform.position, currCamera.position) > destroyDistance) {
 					DestroyObject (gameObjects [i]);
 				}

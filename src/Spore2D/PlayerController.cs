@@ -236,10 +236,10 @@ namespace Spore2D
 
             if (isAbilityUsed)
             {
-                // With a zero cooldown configured, this returns before the timers and the movement
-                // input below.
+                // With a zero cooldown configured, the cooldown runs with the use time, so the
+                // effect still ends, and the button shows none left.
                 if (abilityCoolDown[currentAbilityId] <= float.Epsilon)
-                    return;
+                    currentAbilityCoolDown = currentAbilityUseTime;
 
                 if(generateTrail)
                 {
@@ -260,7 +260,7 @@ namespace Spore2D
 
                 // Remaining cooldown as a fraction, from 1 just after use down to 0. For example,
                 // 3 s left of 10 gives 0.3.
-                OnUsedAbility(currentAbilityCoolDown / abilityCoolDown[currentAbilityId]);
+                OnUsedAbility(abilityCoolDown[currentAbilityId] > float.Epsilon ? currentAbilityCoolDown / abilityCoolDown[currentAbilityId] : 0f);
 
                 if (currentAbilityUseTime <= 0f && isAbilityActive)
                 {
@@ -372,14 +372,13 @@ namespace Spore2D
         {
             if (other.CompareTag("Enemy"))
             {
-                GameSoundController.instance.StopLooped("playerAttack");
                 IDamagable enemy = other.GetComponent<IDamagable>();
                 if (enemy != null)
                 {
-                    // Leaving a different enemy keeps the current target, but the attack sound
-                    // stops either way.
+                    // Leaving a different enemy keeps the current target and its attack sound.
                     if (enemy == currentTarget)
                     {
+                        GameSoundController.instance.StopLooped("playerAttack");
                         currentTarget = null;
                     }
                 }

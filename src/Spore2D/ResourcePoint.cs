@@ -48,8 +48,8 @@ namespace Spore2D
             }
         }
 
-        // Update is called once per frame
-        private void Update()
+        // Moves on the physics step, as the fixed step in its speed assumes.
+        private void FixedUpdate()
         {
             if (moveTo == null)
                 return;

@@ -1,5 +1,6 @@
 // Stand-in for the Heyzap ads SDK: no ad network, just what a watched ad does. A fetched rewarded
-// video is available; Show tells the listener "show", then "hide" once the video has played.
+// video is available; Show tells the listener "show", then, once the video has played, whether it
+// was watched to the end, and "hide".
 // Interstitials print their placement.
 using System;
 using UnityEngine;
@@ -14,6 +15,11 @@ namespace Heyzap
         /// A test's switch: while it is set, fetches find no ad.
         /// </summary>
         public static bool noFill;
+
+        /// <summary>
+        /// A test's switch: while it is set, the viewer closes the video before its end.
+        /// </summary>
+        public static bool closedEarly;
 
         /// <summary>
         /// How long a rewarded video plays, in seconds of real time.
@@ -43,7 +49,8 @@ namespace Heyzap
 
         internal static void Hide()
         {
-            Console.WriteLine("[ads] rewarded video watched");
+            Console.WriteLine(closedEarly ? "[ads] rewarded video closed" : "[ads] rewarded video watched");
+            listener?.Invoke(closedEarly ? "incentivized_result_incomplete" : "incentivized_result_complete", "");
             listener?.Invoke("hide", "");
         }
     }

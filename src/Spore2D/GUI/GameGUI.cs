@@ -135,7 +135,7 @@ namespace Spore2D.GUI
 			// unpurchased, non-rewarded shop item. ShopController recomputes that price.
 			if (money >= Spore2D.GUI.ShopController.cheapestItemPrice) {
 				evolveBtn.SetActive (true);
-				if (PlayerPrefs.GetInt ("IsTutorComplete", 0) == 0) {
+				if (PlayerPrefs.GetInt ("IsTutorComplete", 0) != 0) {
 					evolveBtnTutorialText.SetActive (false);
 				} else {
 					PlayerPrefs.SetInt ("IsTutorComplete", 1);
