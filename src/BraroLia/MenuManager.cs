@@ -262,10 +262,8 @@ namespace BraroLia
             else //выключить звук
             {
                 PlayerPrefs.SetInt("soundOnOff", 0);
-                // The slider value is stored before zeroing, so switching back on restores it. A
-                // value below the 0.05 switch-off is not kept, or it would switch off again.
-                if (soundSlider.value >= 0.05f)
-                    PlayerPrefs.SetFloat("sound", soundSlider.value);
+                // The slider value is stored before zeroing, so switching back on restores it.
+                SaveSoundValue();
                 soundOn = false;
                 imageSoundButton.sprite = soundDisabled;
                 soundSlider.value = 0;
@@ -284,8 +282,7 @@ namespace BraroLia
             else //выключить музыку
             {
                 PlayerPrefs.SetInt("musicOnOff", 0);
-                if (musicSlider.value >= 0.05f)
-                    PlayerPrefs.SetFloat("music", musicSlider.value);
+                SaveMusicValue();
                 musicOn = false;
                 imageMusicButton.sprite = musicDisabled;
                 musicSlider.value = 0;
@@ -345,6 +342,7 @@ namespace BraroLia
 
         public void SaveSoundValue()
         {
+            // A value below the 0.05 switch-off is not kept, or switching on would switch off again.
             if (soundSlider.value >= 0.05f)
                 PlayerPrefs.SetFloat("sound", soundSlider.value);
         }
