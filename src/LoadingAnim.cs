@@ -14,7 +14,7 @@ public class LoadingAnim : MonoBehaviour {
 
 	void Awake()
 	{
-		txt=(Text)GetComponent<Text>();
+		txt=GetComponent<Text>();
 		// texts must hold at least one entry, and the first one is shown at start.
 		txt.text=texts[i];
 		

@@ -33,8 +33,7 @@ public class RateAs : MonoBehaviour
 
 	string GetEmail()
 	{
-		string result=string.Empty;
-		result=Application.companyName;
+		string result=Application.companyName;
 		// The name is lowercased and trimmed. Inner spaces are kept, hence the "lanridor, llc"
 		// case.
 		result=result.ToLower().Trim();

@@ -160,7 +160,7 @@ namespace BraroLia
 
                 for (int i = 2; i <= levelMax; i++)
                 {
-                    GameObject lvl = Instantiate(levelButton) as GameObject;
+                    GameObject lvl = Instantiate(levelButton);
                     lvl.transform.SetParent(panelLevels.transform);
                     lvl.name = "btnLevel" + i;
                     lvl.GetComponent<LevelButton>().levelNumber = i;
@@ -177,7 +177,7 @@ namespace BraroLia
 
             // While off, the slider shows 0 and the saved level stays under "sound", so turning
             // sound on restores it.
-            soundOn = PlayerPrefs.GetInt("soundOnOff") == 1 ? true : false;
+            soundOn = PlayerPrefs.GetInt("soundOnOff") == 1;
 
             if (soundOn) //вкючить звук на кнопке
             {
@@ -190,7 +190,7 @@ namespace BraroLia
                 soundSlider.value = 0;
             }
 
-            musicOn = PlayerPrefs.GetInt("musicOnOff") == 1 ? true : false;
+            musicOn = PlayerPrefs.GetInt("musicOnOff") == 1;
 
             if (musicOn) //вкючить музыку на кнопке
             {

@@ -29,7 +29,7 @@ namespace Spore2D
             }
             // The far target only fixes the direction; the speed * deltaTime step size sets the
             // actual movement.
-            transform.position = Vector3.MoveTowards((transform.position),(transform.position+transform.up*100.0f),speed*Time.deltaTime);
+            transform.position = Vector3.MoveTowards(transform.position,transform.position+transform.up*100.0f,speed*Time.deltaTime);
             
         }
 

@@ -167,7 +167,7 @@ namespace Spore2D
 		/// </summary>
 		private void SpawnPlayer ()
 		{
-			player = Instantiate (playerPrefab) as GameObject;
+			player = Instantiate (playerPrefab);
 
 			// init player
 			PlayerController controller = player.GetComponent<PlayerController> ();
@@ -226,7 +226,7 @@ namespace Spore2D
 		public void SpawnTutorial ()
 		{
 			// spawn victim
-			GameObject target = GameObject.Instantiate (victimPrefab) as GameObject;
+			GameObject target = Instantiate (victimPrefab);
 			target.transform.position = tutorialSpawn.transform.position;
 			// Flags this victim as the tutorial target. It is not added to gameObjects, so it is
 			// never distance-despawned.
@@ -257,7 +257,7 @@ namespace Spore2D
 			}
 
 			// spawning
-			GameObject obj = GameObject.Instantiate (prefab) as GameObject;
+			GameObject obj = Instantiate (prefab);
 
 			if (initObject == null) {
 				// Placement is jittered by up to ±5 on each axis around the point. The point is

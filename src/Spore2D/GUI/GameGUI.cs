@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Spore2D.GUI;
 
 namespace Spore2D.GUI
 {
@@ -133,7 +132,7 @@ namespace Spore2D.GUI
 
 			// The evolve button appears only when the stored money reaches the cheapest
 			// unpurchased, non-rewarded shop item. ShopController recomputes that price.
-			if (money >= Spore2D.GUI.ShopController.cheapestItemPrice) {
+			if (money >= ShopController.cheapestItemPrice) {
 				evolveBtn.SetActive (true);
 				if (PlayerPrefs.GetInt ("IsTutorComplete", 0) != 0) {
 					evolveBtnTutorialText.SetActive (false);

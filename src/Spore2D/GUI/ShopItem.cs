@@ -79,7 +79,7 @@ namespace Spore2D.GUI
 			if (iconNew != null) {
 				return;
 			}
-			iconNew = GameObject.Instantiate (iconNewPrefab) as GameObject;
+			iconNew = Instantiate (iconNewPrefab);
 			iconNew.transform.SetParent (transform);
 			// This places the "new" badge 160 units right of the item's centre, in the parent's
 			// local space.
