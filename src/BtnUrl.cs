@@ -307,7 +307,7 @@ public class BtnUrl : MonoBehaviour
 			{
 
 
-				if(Application.companyName!="ValnoNix" && Application.companyName!="ValnoNix")
+				if(Application.companyName!="ValnoNix")
 				{
 				Application.OpenURL("market://details?id="+Application.bundleIdentifier);
 				}

@@ -139,7 +139,7 @@ public class RateAs : MonoBehaviour
 		}
 
 		// ValnoNix builds always go to Amazon, whatever the score.
-		if(Application.companyName!="ValnoNix" && Application.companyName!="ValnoNix")
+		if(Application.companyName!="ValnoNix")
 		{
 
 
