@@ -21,9 +21,9 @@ public class BtnUrl : MonoBehaviour
 	
 			// Spaces are stripped, so "LANRIDOR, Llc" matches "LANRIDOR,Llc". The match stays
 			// case-sensitive, which is why both LannoVex and LANNOVEX are listed.
-			string currentPublickName=Application.companyName.Replace(" ",string.Empty);
+			string companyName=Application.companyName.Replace(" ",string.Empty);
 		
-				switch (currentPublickName)
+				switch (companyName)
 			{
 				case ("DorsaTix"):
 					url="https://publisher01.example/privacy-policy";

@@ -14,7 +14,7 @@ public class SimpleSwipe : MonoBehaviour
     float mousePrevX; //мышь позиция X предыдущая в пикселях
     float mouseCurrY; //мышь позиция Y текущая в пикселях
     float mousePrevY; //мышь позиция Y предыдущая в пикселях
-    bool b; //текущее состояние
+    bool isTracking; //текущее состояние
     float dt; //время задержки обработки после нажатия mouseButton
 
     /// <summary>
@@ -32,7 +32,7 @@ public class SimpleSwipe : MonoBehaviour
             mousePrevY = 0;
             dy = 0;
             dx = 0;
-            this.b = false;
+            isTracking = false;
         }
     }
 
@@ -44,9 +44,9 @@ public class SimpleSwipe : MonoBehaviour
             if (Input.GetMouseButtonDown(0))
             {
                 // A press starts a tracking window of 1000 seconds on the chosen clock. Once it
-                // runs out, b clears until the next press.
+                // runs out, isTracking clears until the next press.
                 dt = 1000f;
-                b = true;
+                isTracking = true;
                 dy = 0;
                 mouseCurrX = Input.mousePosition.x;
                 mousePrevX = mouseCurrX;
@@ -61,13 +61,13 @@ public class SimpleSwipe : MonoBehaviour
                 isOn = false;
                 dy = 0;
                 dx = 0;
-                b = false;
+                isTracking = false;
             }
 
             if (dt < 0)
             {
                 dt = 0;
-                b = false;
+                isTracking = false;
             }
             else
             {
@@ -76,7 +76,7 @@ public class SimpleSwipe : MonoBehaviour
                 else
                     dt -= Time.deltaTime;
 
-                if (b)
+                if (isTracking)
                 {
                     mousePrevX = mouseCurrX;
                     mouseCurrX = Input.mousePosition.x;

@@ -48,20 +48,20 @@ public class TestAds : MonoBehaviour
     /// Acts only for the configured bookId. Reads the "characters" sheet and lists each row. The
     /// success flag decides whether the text says cloud or file.
     /// </summary>
-    private void OnLoad(string id, bool succsess)
+    private void OnLoad(string id, bool success)
     {
         if (id == bookId)
         {
             CharInfo[] charInfo = LANRIDORCloud.ReadSheet<CharInfo>(bookId, "characters");
             if (charInfo != null)
             {
-                charText.text += (succsess) ? "Облако доступно\nЗагружены данные из <b>облака</b>\n" : "<color=red>Облако недоступно</color>\nЗагружены данные из <b>файла</b>\n";
+                charText.text += (success) ? "Облако доступно\nЗагружены данные из <b>облака</b>\n" : "<color=red>Облако недоступно</color>\nЗагружены данные из <b>файла</b>\n";
                 for(int i = 0; i < charInfo.Length; i++)
                     charText.text += i.ToString() + " - " + charInfo[i].name + " (" + charInfo[i].age + ") <color=red>" + charInfo[i].health + "</color>\n";
             }
             else
             {
-                charText.text += (succsess) ? "Облако доступно\nДанных нет\n" : "<color=red>Облако недоступно</color>\nДанных в файле нет\n";
+                charText.text += (success) ? "Облако доступно\nДанных нет\n" : "<color=red>Облако недоступно</color>\nДанных в файле нет\n";
             }
             balanceLoaded = true;
             // The panel hides here only if the ad data has also loaded.

@@ -51,7 +51,7 @@ namespace Spore2D
         /// <summary>
         /// Movement target. Update rebuilds it every frame from the input axes.
         /// </summary>
-        private Vector3 lastTapPosition = Vector3.zero;
+        private Vector3 targetPosition = Vector3.zero;
 
         [SerializeField]
         private float[] moveSpeedLevels;
@@ -286,17 +286,17 @@ namespace Spore2D
             {
                 // At full input the target lies 100 units away, well beyond the default threshold
                 // of 5. With no input the target is the current position, so the creature stops.
-                lastTapPosition = transform.position + new Vector3(horizontalKeyboard * 100f, verticalKeyboard * 100f, 0f);
+                targetPosition = transform.position + new Vector3(horizontalKeyboard * 100f, verticalKeyboard * 100f, 0f);
             }
             else
             {
-                lastTapPosition = transform.position;
+                targetPosition = transform.position;
             }
             
             // This move uses the fixed step and no ability multiplier. FixedUpdate moves again
             // with the multiplier.
-            if (Vector3.Distance(lastTapPosition, transform.position) > touchThreshold)
-                body.MovePosition(Vector3.MoveTowards(transform.position, lastTapPosition, Time.fixedDeltaTime * moveSpeed));
+            if (Vector3.Distance(targetPosition, transform.position) > touchThreshold)
+                body.MovePosition(Vector3.MoveTowards(transform.position, targetPosition, Time.fixedDeltaTime * moveSpeed));
 
         }
 
@@ -307,12 +307,12 @@ namespace Spore2D
 
             // Moves and turns only while the target is beyond touchThreshold. Otherwise rotation
             // is frozen, so physics cannot spin the idle creature.
-            if (Vector3.Distance(new Vector3(lastTapPosition.x, lastTapPosition.y, 0), transform.position) > touchThreshold)
+            if (Vector3.Distance(new Vector3(targetPosition.x, targetPosition.y, 0), transform.position) > touchThreshold)
             {
                 creature.Move();
                 body.freezeRotation = false;
-                body.MovePosition(Vector3.MoveTowards(transform.position, lastTapPosition, Time.fixedDeltaTime * moveSpeed * speedMultiplier));
-                Vector3 difference = new Vector3(lastTapPosition.x, lastTapPosition.y, 0) - transform.position;
+                body.MovePosition(Vector3.MoveTowards(transform.position, targetPosition, Time.fixedDeltaTime * moveSpeed * speedMultiplier));
+                Vector3 difference = new Vector3(targetPosition.x, targetPosition.y, 0) - transform.position;
                 float rotationZ = Mathf.Atan2(difference.y, difference.x) * Mathf.Rad2Deg;
                 // Subtracting 90 turns the object's up axis, not its right axis, toward the
                 // target. A target straight to the right gives -90 degrees.
