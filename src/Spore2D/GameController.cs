@@ -320,7 +320,7 @@ namespace Spore2D
 			}
 		}
 		/// <summary>
-		/// Destroies the body object.
+		/// Destroys the body object.
 		/// </summary>
 		/// <param name="obj">Object.</param>
 		public void DestroyObject (GameObject obj)
@@ -374,7 +374,7 @@ namespace Spore2D
 			}
 		}
 		/// <summary>
-		/// Destroies the player object.
+		/// Destroys the player object.
 		/// </summary>
 		public void DestroyPlayer ()
 		{

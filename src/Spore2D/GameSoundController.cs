@@ -62,7 +62,7 @@ namespace Spore2D
 			}
 		}
 		/// <summary>
-		/// Plaies the looped.
+		/// Plays the looped.
 		/// </summary>
 		/// <param name="name">Name.</param>
 		/// <param name="val">Value.</param>
