@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The small components: jobs 31 to 35.
+/// The small components.
 /// </summary>
 public class ComponentTests : SceneTest
 {

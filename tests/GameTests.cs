@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The game in TGame: jobs 21 to 30.
+/// The game in TGame.
 /// </summary>
 public class GameTests : SceneTest
 {

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The Menu scene: jobs 1 to 10.
+/// The Menu scene.
 /// </summary>
 public class MenuTests : SceneTest
 {

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Abilities, the HUD, the shop, sounds and the world around the camera: jobs 26 to 30.
+/// Abilities, the HUD, the shop, sounds and the world around the camera.
 /// </summary>
 public class PlayTests : SceneTest
 {

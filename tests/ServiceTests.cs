@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Links, rating, ads and the cloud: jobs 11 to 20.
+/// Links, rating, ads and the cloud.
 /// </summary>
 public class ServiceTests : SceneTest
 {
